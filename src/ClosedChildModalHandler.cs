@@ -1,0 +1,17 @@
+using System;
+using System.Windows.Forms;
+
+namespace Cyritra.PDFCreator
+{
+    /// <summary>
+    /// Event handler
+    /// </summary>
+    /// <remarks>Occurs after the user closes a child modal dialog.</remarks>
+    public delegate void ClosedChildModalHandler(object sender, EventArgs e);
+
+    /// <summary>
+    /// Event handler
+    /// </summary>
+    /// <remarks>Occurs when a child modal dialog is being opened.</remarks>
+    public delegate void OpeningChildModalHandler(object sender, EventArgs e);
+}

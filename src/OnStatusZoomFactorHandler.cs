@@ -1,0 +1,7 @@
+namespace Cyritra.PDFCreator
+{
+	/// <summary>
+	/// OnStatusZoomFactorHandler
+	/// </summary>
+	public delegate void OnStatusZoomFactorHandler(object sender, IacEventArgs e);
+}
