@@ -8,10 +8,4 @@ namespace Cyritra.PDFCreator
     /// </summary>
     /// <remarks>Occurs after the user closes a child modal dialog.</remarks>
     public delegate void ClosedChildModalHandler(object sender, EventArgs e);
-
-    /// <summary>
-    /// Event handler
-    /// </summary>
-    /// <remarks>Occurs when a child modal dialog is being opened.</remarks>
-    public delegate void OpeningChildModalHandler(object sender, EventArgs e);
 }

@@ -4,10 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Cyritra.PDFCreatorAx;
-
 namespace Cyritra.PDFCreator
 {
+    using Cyritra.PDFCreatorAx;
+
     /// <summary>
     /// Summary description for IacThumbnailView.
     /// </summary>

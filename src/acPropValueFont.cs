@@ -400,7 +400,7 @@ namespace Cyritra.PDFCreator
 		private void comboBoxFonts_SelectedValueChanged(object sender, System.EventArgs e)
 		{
 			// Skip events raised while the controls are being filled from code.
-			if(m_bInternalUpdate)
+			if(m_bInternalUpdate || m_font == null)
 				return;
 			try
 			{
@@ -419,7 +419,7 @@ namespace Cyritra.PDFCreator
 
 		private void numericUpDownSize_ValueChanged(object sender, System.EventArgs e)
 		{
-			if(m_bInternalUpdate)
+			if(m_bInternalUpdate || m_font == null)
 				return;
 			Font font = new Font(m_font.Name, Convert.ToSingle(numericUpDownSize.Value), m_font.Style);
 			m_font = font;
@@ -428,7 +428,7 @@ namespace Cyritra.PDFCreator
 
 		private void checkBoxBold_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if(m_bInternalUpdate)
+			if(m_bInternalUpdate || m_font == null)
 				return;
 			FontStyle fs = m_font.Style;
 			// Only the bold bit changes. Italic and underline in the current style are kept.
@@ -443,7 +443,7 @@ namespace Cyritra.PDFCreator
 
 		private void checkBoxItalic_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if(m_bInternalUpdate)
+			if(m_bInternalUpdate || m_font == null)
 				return;
 			FontStyle fs = m_font.Style;
 			if(checkBoxItalic.Checked)
@@ -457,7 +457,7 @@ namespace Cyritra.PDFCreator
 
 		private void checkBoxUnderline_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if(m_bInternalUpdate)
+			if(m_bInternalUpdate || m_font == null)
 				return;
 			FontStyle fs = m_font.Style;
 			if(checkBoxUnderline.Checked)
