@@ -74,7 +74,7 @@ namespace Cyritra.PDFCreator
 		public void MovePages(int first, int count, int before)
 		{
 			IacPage beforePage = before <= PageCount ? GetPage(before) : null;
-			ArrayList moved = Pages.GetRange(first - 1, count);
+			ArrayList moved = new ArrayList(Pages.GetRange(first - 1, count));
 			Pages.RemoveRange(first - 1, count);
 			Pages.InsertRange(beforePage == null ? Pages.Count : Pages.IndexOf(beforePage), moved);
 			Modified = true;
