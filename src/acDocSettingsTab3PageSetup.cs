@@ -373,7 +373,7 @@ namespace Cyritra.PDFCreator
 			this.groupBoxApplyTo.Size = new System.Drawing.Size(306, 65);
 			this.groupBoxApplyTo.TabIndex = 7;
 			this.groupBoxApplyTo.TabStop = false;
-			this.groupBoxApplyTo.Text = "Orientation";
+			this.groupBoxApplyTo.Text = "Apply to";
 			// 
 			// radioButtonStartingThisPage
 			// 

@@ -19,6 +19,8 @@ namespace Cyritra.PDFCreator
 		public acPageThumb(int pageNumber)
 		{
 			PageNumber = pageNumber;
+			// The view moves pages by dropping them onto a thumb.
+			AllowDrop = true;
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 		}
 

@@ -115,6 +115,7 @@ namespace Cyritra.PDFCreator.Tests
 		public void DropMovesTheSelectedRunBeforeTheTarget()
 		{
 			view.SelectedPages = new[] { 1, 2 };
+			Assert.True(Thumb(4).AllowDrop);
 			Raise(Thumb(4), "OnDragDrop", new DragEventArgs(null, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
 			Assert.Equal(new[] { pages[2], pages[3], pages[0], pages[1], pages[4] }, Enumerable.Range(1, 5).Select(n => pdf.Document.GetPage(n)));
 			Assert.Equal(3, pages[0].PageNumber);
