@@ -70,7 +70,6 @@ namespace Cyritra.PDFCreator
 		public Color Color
 		{
 			get { return m_color; }
-			set { m_color = value; }
 		}
 
 		private void buttonMore_Click(object sender, System.EventArgs e)

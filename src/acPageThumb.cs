@@ -48,7 +48,7 @@ namespace Cyritra.PDFCreator
 
 		protected override bool IsInputKey(Keys keyData)
 		{
-			// The view handles the arrow keys itself.
+			// The view handles every key of its thumbs, the arrows and Return included.
 			return true;
 		}
 

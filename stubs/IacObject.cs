@@ -14,7 +14,6 @@ namespace Cyritra.PDFCreator
 	{
 		acRefreshPageCount = 0,
 		acRefreshContent = 0x10,
-		acRefreshIdle = 0x40,
 		acRefreshPageOrder = 0x80,
 		acRefreshLocation = 0x1000
 	}
@@ -44,8 +43,8 @@ namespace Cyritra.PDFCreator
 		}
 
 		public string Name { get; private set; }
-		public uint Options { get; set; }
-		public string Values { get; set; }
+		public uint Options { get; private set; }
+		public string Values { get; private set; }
 
 		public object Value
 		{

@@ -17,22 +17,32 @@ namespace Cyritra.PDFCreator.Tests
 			return palette.Controls.OfType<Button>().First(b => b.BackColor == color);
 		}
 
+		static ColorButton ShowRedButton(Form form, ColorButton button)
+		{
+			button.Bounds = new Rectangle(10, 10, 75, 23);
+			button.SelectedColor = Color.Red;
+			form.Controls.Add(button);
+			form.Show();
+			return button;
+		}
+
+		static int Pixel(Control control, int x, int y)
+		{
+			using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
+			{
+				control.DrawToBitmap(bitmap, new Rectangle(0, 0, control.Width, control.Height));
+				return bitmap.GetPixel(x, y).ToArgb();
+			}
+		}
+
 		[Fact]
 		public void ColorButtonPaintsSwatchAndPicksFromItsPalette()
 		{
 			using (Form form = new Form())
 			{
-				ColorButton button = new ColorButton(true);
-				button.Bounds = new Rectangle(10, 10, 75, 23);
-				button.SelectedColor = Color.Red;
-				form.Controls.Add(button);
-				form.Show();
-				using (Bitmap bitmap = new Bitmap(75, 23))
-				{
-					button.DrawToBitmap(bitmap, new Rectangle(0, 0, 75, 23));
-					Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(10, 10).ToArgb());
-					Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(75 - 7, 23 / 2).ToArgb());
-				}
+				ColorButton button = ShowRedButton(form, new ColorButton(true));
+				Assert.Equal(Color.Red.ToArgb(), Pixel(button, 10, 10));
+				Assert.Equal(Color.Black.ToArgb(), Pixel(button, 75 - 7, 23 / 2));
 
 				button.PerformClick();
 				ColorPaletteDialog palette = OpenPalette();
@@ -48,16 +58,8 @@ namespace Cyritra.PDFCreator.Tests
 		{
 			using (Form form = new Form())
 			{
-				ColorButton button = new ColorButton();
-				button.Bounds = new Rectangle(10, 10, 75, 23);
-				button.SelectedColor = Color.Red;
-				form.Controls.Add(button);
-				form.Show();
-				using (Bitmap bitmap = new Bitmap(75, 23))
-				{
-					button.DrawToBitmap(bitmap, new Rectangle(0, 0, 75, 23));
-					Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(75 - 7, 23 / 2).ToArgb());
-				}
+				ColorButton button = ShowRedButton(form, new ColorButton());
+				Assert.Equal(Color.Red.ToArgb(), Pixel(button, 75 - 7, 23 / 2));
 				button.PerformClick();
 				Assert.Null(OpenPalette());
 			}
