@@ -154,6 +154,7 @@ namespace Cyritra.PDFCreator
             {
                 if( components != null )
                     components.Dispose();
+                Reset();                                // the document no longer calls a disposed control
             }
             base.Dispose( disposing );
         }
@@ -182,6 +183,7 @@ namespace Cyritra.PDFCreator
             this.SizeChanged += new System.EventHandler(this.IacThumbnailView_SizeChanged);
             this.Click += new System.EventHandler(this.IacThumbnailView_Click);
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.IacThumbnailView_Paint);
+            this.DragOver += new System.Windows.Forms.DragEventHandler(this.IacThumbnailView_DragOver);
             this.ResumeLayout(false);
 
         }
@@ -282,8 +284,13 @@ namespace Cyritra.PDFCreator
 
             // Clearing first and then adding one thumb per page in order keeps Controls[i] equal
             // to the thumb for zero-based page i. Later code indexes Controls directly by page
-            // number, so it relies on this.
+            // number, so it relies on this. The old thumbs are disposed, and the selection that
+            // held them is emptied, so no later key or drop acts on their old page numbers.
+            for( int i = this.Controls.Count - 1; i >= 0; i-- )
+                this.Controls[i].Dispose();
             this.Controls.Clear();
+            m_selectedThumbs.Clear();
+            m_lastSelectedThumb = m_lastActivatedThumb = null;
             int pageCount = this.m_pdf.Document.PageCount;
             // This document attribute is set to true only while the thumbs are built, and is set
             // back to false after the loop. Any exit before the reset leaves it set to true.
@@ -324,7 +331,6 @@ namespace Cyritra.PDFCreator
                 thumb.DragDrop += new System.Windows.Forms.DragEventHandler( this.thumb_DragDrop );
                 thumb.DragEnter += new System.Windows.Forms.DragEventHandler( this.thumb_DragEnter );
                 thumb.DragLeave += new System.EventHandler( this.thumb_DragLeave );
-                this.DragOver += new System.Windows.Forms.DragEventHandler( this.IacThumbnailView_DragOver );
 
                 this.Controls.Add( thumb );
             }
@@ -576,7 +582,7 @@ namespace Cyritra.PDFCreator
                 }
                 else
                 {
-                    thumb.State = acPageThumb.acPageThumbStates.Selected;
+                    thumb.State |= acPageThumb.acPageThumbStates.Selected;
                     m_selectedThumbs.Add( thumb );
                     m_selectedThumbs.Sort();
                     m_lastSelectedThumb = thumb;
@@ -967,8 +973,9 @@ namespace Cyritra.PDFCreator
 
         private void thumb_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
-            // Drops onto a thumb that is part of the dragged selection do nothing.
-            if( !m_selectedThumbs.Contains( sender ) )
+            // Drops onto a thumb that is part of the dragged selection, and drops of anything but
+            // a dragged thumb, do nothing.
+            if( !m_selectedThumbs.Contains( sender ) && e.Data.GetDataPresent( typeof( acPageThumb ) ) )
             {
                 acPageThumb firstSel = ( acPageThumb )m_selectedThumbs[ 0 ];
                 acPageThumb beforeThumb = ( acPageThumb )sender;
@@ -1000,9 +1007,9 @@ namespace Cyritra.PDFCreator
 
         protected override void OnPaint( PaintEventArgs pe )
         {
-            ControlPaint.DrawBorder3D( pe.Graphics, 0, 0, Size.Width, this.Size.Height, Border3DStyle.Sunken );
-
             base.OnPaint( pe );
+
+            ControlPaint.DrawBorder3D( pe.Graphics, 0, 0, Size.Width, this.Size.Height, Border3DStyle.Sunken );
         }
 
         /// <summary>

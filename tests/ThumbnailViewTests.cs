@@ -102,6 +102,8 @@ namespace Cyritra.PDFCreator.Tests
 			Press(Keys.Delete);
 			Assert.Equal(new[] { pages[0], pages[2], pages[4] }, Enumerable.Range(1, 3).Select(n => pdf.Document.GetPage(n)));
 			Assert.Equal(3, view.Controls.Count);
+			Press(Keys.Delete);
+			Assert.Equal(3, pdf.Document.PageCount);
 
 			IacThumbnailView.acThumbnailViewShowMsgConsts message = 0;
 			view.ShowMessage += (s, e) => { message = e.MessageID; e.ShowDefaultMessage = false; };
@@ -116,7 +118,7 @@ namespace Cyritra.PDFCreator.Tests
 		{
 			view.SelectedPages = new[] { 1, 2 };
 			Assert.True(Thumb(4).AllowDrop);
-			Raise(Thumb(4), "OnDragDrop", new DragEventArgs(null, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+			Raise(Thumb(4), "OnDragDrop", new DragEventArgs(new DataObject(Thumb(0)), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
 			Assert.Equal(new[] { pages[2], pages[3], pages[0], pages[1], pages[4] }, Enumerable.Range(1, 5).Select(n => pdf.Document.GetPage(n)));
 			Assert.Equal(3, pages[0].PageNumber);
 		}
