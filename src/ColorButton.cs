@@ -58,7 +58,8 @@ namespace Cyritra.PDFCreator
             Rectangle rectangle = new Rectangle(rect.Left + border, rect.Top + border, rect.Width - border - rightBorder - 1, rect.Height - border * 2 - 1);
             SolidBrush brush = new SolidBrush(selectedColor);
             g.FillRectangle(brush, rectangle);
-            Pen pen = new Pen(Color.Black);
+            brush.Dispose();
+            Pen pen = Pens.Black;
             g.DrawRectangle(pen, rectangle);
 
             if (withColorPaletteDlg)
@@ -74,12 +75,12 @@ namespace Cyritra.PDFCreator
                 g.DrawLine(pen, point1, point2);
 
                 //separator
-                pen = new Pen(SystemColors.ControlDark);
+                pen = SystemPens.ControlDark;
                 // A dark line beside a light one gives an etched separator.
                 point1 = new Point(rect.Width - 12, 4);
                 point2 = new Point(rect.Width - 12, rect.Height - 5);
                 g.DrawLine(pen, point1, point2);
-                pen = new Pen(SystemColors.ControlLightLight);
+                pen = SystemPens.ControlLightLight;
                 point1 = new Point(rect.Width - 11, 4);
                 point2 = new Point(rect.Width - 11, rect.Height - 5);
                 g.DrawLine(pen, point1, point2);

@@ -81,7 +81,8 @@ namespace Cyritra.PDFCreator
                     while (i < originalEnumsString.Length && (theChar == '.' || Char.IsDigit(theChar)))
                     {
                         nextEnumString += theChar.ToString();
-                        theChar = originalEnumsString[++i];
+                        if (++i < originalEnumsString.Length)
+                            theChar = originalEnumsString[i];
                     }
                     /*now read displayed string*/
                     while (i < originalEnumsString.Length)
@@ -97,9 +98,9 @@ namespace Cyritra.PDFCreator
                         displayedString += theChar.ToString();
                     }
                     tempLinkList.theString = displayedString.Trim();
-                    // Convert.ToDecimal follows the current culture. An entry with no digits
-                    // throws FormatException.
-                    tempLinkList.theEnumVal = Convert.ToDecimal(nextEnumString);
+                    // The value always has a '.' decimal point, whatever the current culture. An
+                    // entry with no digits throws FormatException.
+                    tempLinkList.theEnumVal = Convert.ToDecimal(nextEnumString, System.Globalization.CultureInfo.InvariantCulture);
 
                     tempLinkList.next = new StringsLinkedList();
                     tempLinkList = tempLinkList.next;
@@ -107,7 +108,7 @@ namespace Cyritra.PDFCreator
                 }
                 else
                 {
-                    theChar = originalEnumsString[++i];
+                    ++i;
                 }
 
             }

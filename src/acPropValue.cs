@@ -30,9 +30,9 @@ namespace Cyritra.PDFCreator
 				{
 					components.Dispose();
 				}
-				// The editor owns the value it holds and disposes it when that value is
-				// disposable.
-				if (m_value != null)
+				// The editor disposes a disposable value it holds, unless the attribute still
+				// holds that same object: the document owns it then.
+				if (m_value != null && (m_attribute == null || !object.ReferenceEquals(m_value, m_attribute.Value)))
 				{
 					System.IDisposable disposableValue = m_value as System.IDisposable;
 					if (disposableValue != null)

@@ -147,8 +147,9 @@ namespace Cyritra.PDFCreator
 				}
 				else
 				{
-					// No guard is set here, so unchecking can raise CheckedChanged and write the
-					// loaded value back.
+					// Guards CheckedChanged, as above, so unchecking does not write a stale colour
+					// over the loaded one.
+					m_bInternalUpdate = true;
 					this.checkBoxTransparent.Checked = false;
 					HideControls(false);
 				}

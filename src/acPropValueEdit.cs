@@ -185,7 +185,7 @@ namespace Cyritra.PDFCreator
 				{	
 					case EditTypeEnum.EditTypeInteger:
 						if(m_value != null)
-							numericUpDownEdit.Value = System.Convert.ToInt16(m_value);
+							numericUpDownEdit.Value = System.Convert.ToInt32(m_value);
 						else
 							numericUpDownEdit.Value = 0;
 						break;
@@ -344,6 +344,7 @@ namespace Cyritra.PDFCreator
 					// chosen path.
 					textBoxEdit.Text = openFileDialog1.FileName;
 				}
+				openFileDialog1.Dispose();
 			}
 			else if(m_editType == EditTypeEnum.EditTypeDatabaseField)
 			{

@@ -289,7 +289,7 @@ namespace Cyritra.PDFCreator
 				if(m_font == null)
 					return false;
 				string strFont = m_font.Name + ",";
-				strFont = strFont + Convert.ToString( (float)m_font.Size) + ",";
+				strFont = strFont + Convert.ToString( (float)m_font.Size, System.Globalization.CultureInfo.InvariantCulture) + ",";
 
 				// Weight is 700 for bold and 400 for regular. Parsing treats any weight of 700 or
 				// more as bold.
@@ -331,7 +331,7 @@ namespace Cyritra.PDFCreator
 				{
 				}
 
-				float fltSize = Convert.ToSingle(strSplit[1]);
+				float fltSize = Convert.ToSingle(strSplit[1], System.Globalization.CultureInfo.InvariantCulture);
 				bool bBold= false, bItalic= false, bUnderline= false;
 				if(Convert.ToInt32(strSplit[2]) >= 700)
 					bBold = true;
@@ -367,8 +367,9 @@ namespace Cyritra.PDFCreator
 			else
 				comboBoxFonts.SelectedItem = "";
 
-			// The size must stay within the spinner's 5 to 1000 range, or assigning Value throws.
-			numericUpDownSize.Value = Convert.ToDecimal(m_font.Size);
+			// The spinner shows the size within its 5 to 1000 range; assigning a Value outside it
+			// would throw.
+			numericUpDownSize.Value = Math.Min(Math.Max(Convert.ToDecimal(m_font.Size), numericUpDownSize.Minimum), numericUpDownSize.Maximum);
 			checkBoxBold.Checked = m_font.Bold;
 			checkBoxItalic.Checked = m_font.Italic;
 			checkBoxUnderline.Checked = m_font.Underline;

@@ -102,6 +102,11 @@ namespace Cyritra.PDFCreator.Tests
 				transparent.Checked = true;
 				Assert.Equal(-1, host.Value);
 				Assert.Equal(-1, host.OtherValue);
+
+				host.Object.Attribute("FillColor").Value = 0x0000FF;
+				editor.UpdateData(false);
+				Assert.Equal(0x0000FF, host.Value);
+				Assert.Equal("0000FF", Host.Find(editor, "textBoxNumericColor").Text);
 			}
 		}
 

@@ -20,6 +20,11 @@ namespace Cyritra.PDFCreator.Tests
 				Assert.True(host.Object.Modified);
 				Assert.False(new acPropValue().SetAttribValue(false));
 			}
+			using (Host host = new Host("Data", new System.IO.MemoryStream()))
+			{
+				host.Show(new acPropValue()).Dispose();
+				Assert.True(((System.IO.Stream)host.Value).CanRead);
+			}
 		}
 
 		[Fact]

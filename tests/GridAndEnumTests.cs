@@ -18,6 +18,9 @@ namespace Cyritra.PDFCreator.Tests
 			Assert.Null(list.next.next.next);
 			Assert.Null(StringsLinkedList.ParseEnumsStringIntoStringsLinkedList(""));
 			Assert.Throws<FormatException>(() => StringsLinkedList.ParseEnumsStringIntoStringsLinkedList("/Low/2 High"));
+			Assert.Equal(2m, StringsLinkedList.ParseEnumsStringIntoStringsLinkedList("/1 Low/2").next.theEnumVal);
+			Assert.Null(StringsLinkedList.ParseEnumsStringIntoStringsLinkedList("Low").theString);
+			Ui.WithCommaDecimals(() => Assert.Equal(2.5m, StringsLinkedList.ParseEnumsStringIntoStringsLinkedList("/1 Low/2.5 High").next.theEnumVal));
 		}
 
 		[Fact]

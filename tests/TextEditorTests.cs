@@ -29,6 +29,22 @@ namespace Cyritra.PDFCreator.Tests
 				((CheckBox)Host.Find(editor, "checkBoxBold")).Checked = false;
 				Assert.Equal(Family + ",20,400,1,1,", host.Value);
 				Assert.Equal(Family + ",20,400,1,1,", host.OtherValue);
+
+				Ui.WithCommaDecimals(() =>
+				{
+					((NumericUpDown)Host.Find(editor, "numericUpDownSize")).Value = 10.5m;
+					Assert.Equal(Family + ",10.5,400,1,1,", host.Value);
+					editor.UpdateData(false);
+					Assert.Equal(10.5m, ((NumericUpDown)Host.Find(editor, "numericUpDownSize")).Value);
+					Assert.True(((CheckBox)Host.Find(editor, "checkBoxItalic")).Checked);
+				});
+			}
+			using (Host host = new Host("Font", Family + ",4,400,0,0,"))
+			{
+				acPropValueFont editor = host.Show(new acPropValueFont());
+				Assert.Equal(5m, ((NumericUpDown)Host.Find(editor, "numericUpDownSize")).Value);
+				((CheckBox)Host.Find(editor, "checkBoxBold")).Checked = true;
+				Assert.Equal(Family + ",4,700,0,0,", host.Value);
 			}
 		}
 
@@ -41,6 +57,13 @@ namespace Cyritra.PDFCreator.Tests
 				acPropValueFont editor = host.Show(new acPropValueFont());
 				Assert.Equal(10m, ((NumericUpDown)Host.Find(editor, "numericUpDownSize")).Value);
 				Assert.True(((CheckBox)Host.Find(editor, "checkBoxItalic")).Checked);
+				Assert.Equal("", host.Value);
+			}
+			using (Host host = new Host("Font", ""))
+			{
+				acPropValueFont editor = host.Show(new acPropValueFont());
+				ComboBox fonts = (ComboBox)Host.Find(editor, "comboBoxFonts");
+				fonts.SelectedItem = Family;
 				Assert.Equal("", host.Value);
 			}
 		}

@@ -15,5 +15,14 @@ namespace Cyritra.PDFCreator.Tests
 			try { return openModal(); }
 			finally { timer.Dispose(); }
 		}
+
+		/// <summary>Runs an action under a culture whose decimal separator is a comma.</summary>
+		public static void WithCommaDecimals(Action action)
+		{
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try { action(); }
+			finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+		}
 	}
 }

@@ -82,6 +82,11 @@ namespace Cyritra.PDFCreator.Tests
 				number.Value = 2.25m;
 				Assert.Equal(2.25, host.Value);
 			}
+			using (Host host = new Host("Count", 40000))
+			{
+				acPropValueEdit editor = ShowEdit(host, acPropValueEdit.EditTypeEnum.EditTypeInteger);
+				Assert.Equal(40000m, ((NumericUpDown)Host.Find(editor, "numericUpDownEdit")).Value);
+			}
 		}
 
 		[Fact]
