@@ -63,7 +63,7 @@ namespace Cyritra.PDFCreator
 			new Paper("Envelope C4  229 x 324 mm",new Size(2290,3240)), 
 			new Paper("Envelope C6  114 x 162 mm",new Size(1140,1620)), 
 			new Paper("Envelope C65 114 x 229 mm",new Size(1140,2290)), 
-			new Paper("Envelope B4  250 x 353 mm",new Size(2500,2530)), 
+			new Paper("Envelope B4  250 x 353 mm",new Size(2500,3530)), 
 			new Paper("Envelope B5  176 x 250 mm",new Size(1760,2500)), 
 			new Paper("Envelope B6  176 x 125 mm",new Size(1760,1250)), 
 			new Paper("Envelope 110 x 230 mm",new Size(1100,2300)), 
@@ -735,10 +735,10 @@ namespace Cyritra.PDFCreator
 					throw new IacException("Attribute 'PaperBin' not found");
 				}
 
-				// PaperBin is a 1-based index into PaperTrays. Values of 0 or below show the first
-				// entry.
+				// PaperBin is a 1-based index into PaperTrays. Values of 0 or below, or past the end
+				// of the list, show the first entry.
 				index = Convert.ToInt32(attrib.Value) - 1;
-				if(index < 0)
+				if(index < 0 || index >= this.comboBoxPaperTray.Items.Count)
 				{
 					index = 0;
 				}

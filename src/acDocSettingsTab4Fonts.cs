@@ -276,6 +276,7 @@ namespace Cyritra.PDFCreator
                 attEmbedding.Value = eEmbedding;
                 UpdateFontInListView(font);
             }
+            dlgFont.Dispose();
         }
     }
 }

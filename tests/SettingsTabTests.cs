@@ -108,6 +108,24 @@ namespace Cyritra.PDFCreator.Tests
 			}
 		}
 
+		[Fact]
+		public void PageSetupWritesEnvelopeB4AndShowsUnknownTrayAsDefault()
+		{
+			using (Form form = new Form())
+			{
+				PDFCreator pdf = ThreePageDocument(0);
+				acDocSettingsTab3PageSetup tab = ShowTab<acDocSettingsTab3PageSetup>(form, pdf);
+				((ComboBox)Host.Find(tab, "comboBoxPaperSize")).SelectedIndex = 32;  // Envelope B4  250 x 353 mm
+				Assert.True(tab.UpdateData(true));
+				Assert.Equal(IacObject.Mm102Twip(3530), pdf.Document.CurrentPage.Attribute("Length").Value);
+
+				pdf.Document.CurrentPage.Attribute("PaperBin").Value = 99;
+				tab.UpdateData(false);
+				Assert.Equal("Envelope B4  250 x 353 mm", Host.Find(tab, "comboBoxPaperSize").Text);
+				Assert.Equal("Printer Default", Host.Find(tab, "comboBoxPaperTray").Text);
+			}
+		}
+
 		static ListView ShowFonts(Form form, PDFCreator pdf)
 		{
 			return (ListView)Host.Find(ShowTab<acDocSettingsTab4Fonts>(form, pdf), "listViewFonts");
