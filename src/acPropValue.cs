@@ -11,8 +11,6 @@ namespace Cyritra.PDFCreator
     [ToolboxItem(false)]
 	public class acPropValue : System.Windows.Forms.UserControl
 	{
-		private const uint ReadOnlyAttributeOption = 2u;
-
 		private System.ComponentModel.IContainer components = null;
 		protected System.Windows.Forms.Timer timerUpdateData;
 
@@ -139,21 +137,20 @@ namespace Cyritra.PDFCreator
 
             if (!bRefreshOnly)
             {
-                String strName = m_attribute.Name;
-                m_document.SetAttributeForMultipleSelection(strName, objValue, true);
+                m_document.SetAttributeForMultipleSelection(m_attribute.Name, objValue, true);
             }
 
 			return true;
 		}
 
         /// <summary>
-        /// Requires Attribute to be set. Option bit 2 marks read-only; every child control, the
-        /// label included, is disabled.
+        /// Requires Attribute to be set. The acAttribReadOnly option marks it read-only; every child
+        /// control, the label included, is disabled.
         /// </summary>
         protected void DisableControlsIfReadOnlyAttribute()
         {
             uint nOptions = m_attribute.Options;
-            if ((nOptions & ReadOnlyAttributeOption) != 0)
+            if ((nOptions & (uint)AcAttribOptions.acAttribReadOnly) != 0)
             {
                 foreach (System.Windows.Forms.Control oControl in this.Controls)
                 {
