@@ -295,8 +295,7 @@ namespace Cyritra.PDFCreator
             // This document attribute is set to true only while the thumbs are built, and is set
             // back to false after the loop. Any exit before the reset leaves it set to true.
             IacAttribute attr = ( (IacObject)this.m_pdf.Document ).AttributeByName( "GetPagePtrNoReadContents" );  //optimization
-            object val = true;
-            attr.Value = val;
+            attr.Value = true;
 
             for( int pageNum = 1; pageNum <= pageCount; pageNum++ )
             {
@@ -335,8 +334,7 @@ namespace Cyritra.PDFCreator
                 this.Controls.Add( thumb );
             }
 
-            val = false;       //restore the attribute
-            attr.Value = val;
+            attr.Value = false;       //restore the attribute
 
             m_pdf.Document.AutoRefresh = autoRefresh;
         }
@@ -387,36 +385,36 @@ namespace Cyritra.PDFCreator
 
                 // Controls is indexed by the zero-based current page. This assumes the document's
                 // current page lies within the thumbs built for it.
-                acPageThumb page1 = (acPageThumb)this.Controls[page];
+                acPageThumb currentThumb = (acPageThumb)this.Controls[page];
                 // Selection and activation only move when the document's current page differs from
                 // the last activated thumb. Repeated refreshes for the same page leave a
                 // multi-selection alone.
-                if( page1 != m_lastActivatedThumb )
+                if( currentThumb != m_lastActivatedThumb )
                 {
                     if( m_lastActivatedThumb != null )
                         m_lastActivatedThumb.State &= ~acPageThumb.acPageThumbStates.Activated;
                     ClearSelection();
-                    page1.State = acPageThumb.acPageThumbStates.Selected | acPageThumb.acPageThumbStates.Activated;
-                    m_selectedThumbs.Add( page1 );
-                    m_lastSelectedThumb = m_lastActivatedThumb = page1;
+                    currentThumb.State = acPageThumb.acPageThumbStates.Selected | acPageThumb.acPageThumbStates.Activated;
+                    m_selectedThumbs.Add( currentThumb );
+                    m_lastSelectedThumb = m_lastActivatedThumb = currentThumb;
                     // convert indices from 0-based to 1-based
                     IacThumbnailView.acThumbnailViewEvenArgs iacargs =
                                     new IacThumbnailView.acThumbnailViewEvenArgs(
-                                                            page1.PageNumber + 1,
-                                                            page1.State,
-                                                            page1.State );
+                                                            currentThumb.PageNumber + 1,
+                                                            currentThumb.State,
+                                                            currentThumb.State );
 
                     OnPageSelected( iacargs );
                 }
 
-                this.ScrollControlIntoView( page1 );
+                this.ScrollControlIntoView( currentThumb );
 
                 if( redrawSelected )
                 {
                     // Clearing the cached bitmap makes the thumb render the page again on the next
                     // refresh.
-                    page1.ThumbBitmap = null;                   //forces redraw
-                    page1.Refresh();
+                    currentThumb.ThumbBitmap = null;                   //forces redraw
+                    currentThumb.Refresh();
                 }
             }
         }
@@ -1041,13 +1039,9 @@ namespace Cyritra.PDFCreator
                 // page is skipped, and PageSelected fires for every page that is selected.
                 ClearSelection();
 
-                int page;
-                object oPage;
                 foreach( int i in value )
                 {
-                    oPage = (object)i;
-                    page = (int)oPage - 1;
-                    SelectThumbForPage(page, false);
+                    SelectThumbForPage(i - 1, false);
                 }
             }
         }
