@@ -116,7 +116,7 @@ namespace Cyritra.PDFCreator
 				if(checkBoxTransparent.Checked)
 					textBoxNumericColor.Text = "-1";
 				else
-					textBoxNumericColor.Text = (System.Convert.ToInt32(ColorTranslator.ToWin32(m_color)) & 0xffffff).ToString("X6");
+					textBoxNumericColor.Text = (ColorTranslator.ToWin32(m_color) & 0xffffff).ToString("X6");
 				
 				// update the m_value so it can be applied to the doc. later
 				m_value = textBoxNumericColor.Text;
@@ -199,7 +199,7 @@ namespace Cyritra.PDFCreator
 			m_color = colorPanel.Color;
 			colorButton.SelectedColor = m_color;
 			// update the text box
-			int colorValue = System.Convert.ToInt32(ColorTranslator.ToWin32(m_color));
+			int colorValue = ColorTranslator.ToWin32(m_color);
 			textBoxNumericColor.Text = (colorValue & 0xffffff).ToString("X6");
 			// update the m_value so it can be applied to the doc. later
 			UpdateData(true);

@@ -333,18 +333,18 @@ namespace Cyritra.PDFCreator
 		{
 			if(m_editType == EditTypeEnum.EditTypeFile)
 			{
-				OpenFileDialog openFileDialog1 = new OpenFileDialog();
-				openFileDialog1.Filter = "All files (*.*)|*.*";
-				openFileDialog1.FilterIndex = 1;
-				openFileDialog1.RestoreDirectory = true;
+				OpenFileDialog openFileDialog = new OpenFileDialog();
+				openFileDialog.Filter = "All files (*.*)|*.*";
+				openFileDialog.FilterIndex = 1;
+				openFileDialog.RestoreDirectory = true;
 
-				if(openFileDialog1.ShowDialog() == DialogResult.OK)
+				if(openFileDialog.ShowDialog() == DialogResult.OK)
 				{
 					// Setting Text raises TextChanged, which queues the delayed write of the
 					// chosen path.
-					textBoxEdit.Text = openFileDialog1.FileName;
+					textBoxEdit.Text = openFileDialog.FileName;
 				}
-				openFileDialog1.Dispose();
+				openFileDialog.Dispose();
 			}
 			else if(m_editType == EditTypeEnum.EditTypeDatabaseField)
 			{
@@ -356,14 +356,12 @@ namespace Cyritra.PDFCreator
 		private string[] GetStringArrayFromString(string str)
 		{
 			// Split a string delimited by characters and return the values in an array
-			string[] strarr = str.Split(new string[]{System.Environment.NewLine}, System.StringSplitOptions.None);
-			return strarr;
+			return str.Split(new string[]{System.Environment.NewLine}, System.StringSplitOptions.None);
 		}
 
 		private string GetStringFromStringArray(string[] strArray)
 		{	// Create a string from a string[] with newlines
-			string result = string.Join(System.Environment.NewLine, strArray);
-			return result;
+			return string.Join(System.Environment.NewLine, strArray);
 		}
 	}
 }

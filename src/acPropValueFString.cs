@@ -107,16 +107,16 @@ namespace Cyritra.PDFCreator
 			if(m.Msg == 0x111)
 			{
 				//WM_COMMAND message from textedit
-				Int32 lResult = m.WParam.ToInt32();
+				Int32 wParam = m.WParam.ToInt32();
 				// The high word of wParam holds the notification code. EN_CHANGE must be tested
 				// first, because its bits include those of EN_KILLFOCUS.
-				if((lResult & 0x3000000)==0x3000000)
+				if((wParam & 0x3000000)==0x3000000)
 				{
 					//EN_CHANGE
                     if (!m_bInternalUpdate)
                         UpdateData(true);
 				}
-				else if((lResult & 0x2000000)==0x2000000)
+				else if((wParam & 0x2000000)==0x2000000)
 				{
 					//EN_KILLFOCUS, update fto
 					textEdit.UpdateObjectText();

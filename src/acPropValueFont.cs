@@ -289,7 +289,7 @@ namespace Cyritra.PDFCreator
 				if(m_font == null)
 					return false;
 				string strFont = m_font.Name + ",";
-				strFont = strFont + Convert.ToString( (float)m_font.Size, System.Globalization.CultureInfo.InvariantCulture) + ",";
+				strFont = strFont + Convert.ToString( m_font.Size, System.Globalization.CultureInfo.InvariantCulture) + ",";
 
 				// Weight is 700 for bold and 400 for regular. Parsing treats any weight of 700 or
 				// more as bold.
@@ -405,8 +405,7 @@ namespace Cyritra.PDFCreator
 				return;
 			try
 			{
-				Font font = new Font(comboBoxFonts.SelectedItem.ToString(), m_font.Size, m_font.Style);
-				m_font = font;
+				m_font = new Font(comboBoxFonts.SelectedItem.ToString(), m_font.Size, m_font.Style);
 			}
 			catch(Exception)
 			{
@@ -422,8 +421,7 @@ namespace Cyritra.PDFCreator
 		{
 			if(m_bInternalUpdate || m_font == null)
 				return;
-			Font font = new Font(m_font.Name, Convert.ToSingle(numericUpDownSize.Value), m_font.Style);
-			m_font = font;
+			m_font = new Font(m_font.Name, Convert.ToSingle(numericUpDownSize.Value), m_font.Style);
 			UpdateData(true);
 		}
 
@@ -437,8 +435,7 @@ namespace Cyritra.PDFCreator
 				fs |= FontStyle.Bold;
 			else
                 fs &= ~FontStyle.Bold;
-            Font font = new Font(m_font.Name, m_font.Size, fs);
-			m_font = font;
+            m_font = new Font(m_font.Name, m_font.Size, fs);
 			UpdateData(true);
 		}
 
@@ -451,8 +448,7 @@ namespace Cyritra.PDFCreator
 				fs |= FontStyle.Italic;
             else
                 fs &= ~FontStyle.Italic;
-			Font font = new Font(m_font.Name, m_font.Size, fs);
-			m_font = font;
+			m_font = new Font(m_font.Name, m_font.Size, fs);
 			UpdateData(true);
 		}
 
@@ -465,8 +461,7 @@ namespace Cyritra.PDFCreator
 				fs |= FontStyle.Underline;
             else
                 fs &= ~FontStyle.Underline;
-			Font font = new Font(m_font.Name, m_font.Size, fs);
-			m_font = font;
+			m_font = new Font(m_font.Name, m_font.Size, fs);
 			UpdateData(true);
 		}
 
