@@ -140,7 +140,7 @@ namespace Cyritra.PDFCreator
 		private System.ComponentModel.Container components = null;
 
 		private IacPage m_pCurrentPage = null;
-		private UInt16 m_measurementUnit = 0;
+		private IacUnitOfMeasure m_measurementUnit = IacUnitOfMeasure.Millimeters;
 		/// <summary>
 		/// Static, so the apply-to choice outlives a single dialog: 0 means this page only, 1 the
 		/// whole document, 2 this page and the ones after.
@@ -439,12 +439,12 @@ namespace Cyritra.PDFCreator
 			}
 			// Saved once here and used for both reading and writing margins, so a change to the
 			// attribute after Load is not picked up.
-			m_measurementUnit = Convert.ToUInt16(attrib.Value);
-			if(m_measurementUnit == 0)
+			m_measurementUnit = (IacUnitOfMeasure)Convert.ToUInt16(attrib.Value);
+			if(m_measurementUnit == IacUnitOfMeasure.Millimeters)
 			{
 				this.groupBoxMargins.Text = "Margins (mm)";
 			}
-			else if(m_measurementUnit == 1)
+			else if(m_measurementUnit == IacUnitOfMeasure.Inches)
 			{
 				this.groupBoxMargins.Text = "Margins (inches)";
 			}
@@ -590,45 +590,44 @@ namespace Cyritra.PDFCreator
 						SetAttribute(m_applyTo, "Length", IacObject.Mm102Twip(paper.PaperSize.Height));
 					}
 
-					paperSize = this.comboBoxPaperTray.SelectedIndex+1;
-					if(paperSize <= 0)
-						paperSize = 1;
+					int paperBin = this.comboBoxPaperTray.SelectedIndex+1;
+					if(paperBin <= 0)
+						paperBin = 1;
 
-					SetAttribute(m_applyTo, "PaperBin", paperSize);
+					SetAttribute(m_applyTo, "PaperBin", paperBin);
 
 					// Int32.Parse accepts whole numbers only. Text like "12.5" raises
 					// FormatException, which the catch below reports.
-					int margin = 0;
-					margin = Int32.Parse(this.textBoxTop.Text);
-					// Unit 0 is read as tenths of a millimetre and unit 1 as inches. Any other
-					// unit is taken as twips unchanged.
-					if(m_measurementUnit == 0)
+					int margin = Int32.Parse(this.textBoxTop.Text);
+					// Millimeters is read as tenths of a millimetre and Inches as inches. Any
+					// other unit is taken as twips unchanged.
+					if(m_measurementUnit == IacUnitOfMeasure.Millimeters)
 						margin = IacObject.Mm102Twip(margin);
-					else if(m_measurementUnit == 1)
+					else if(m_measurementUnit == IacUnitOfMeasure.Inches)
 						margin = IacObject.Inch2Twip(margin);
 
 					SetAttribute(m_applyTo, "TopMargin", margin);
 
 					margin = Int32.Parse(this.textBoxBottom.Text);
-					if(m_measurementUnit == 0)
+					if(m_measurementUnit == IacUnitOfMeasure.Millimeters)
 						margin = IacObject.Mm102Twip(margin);
-					else if(m_measurementUnit == 1)
+					else if(m_measurementUnit == IacUnitOfMeasure.Inches)
 						margin = IacObject.Inch2Twip(margin);
 
 					SetAttribute(m_applyTo, "BottomMargin", margin);
 
 					margin = Int32.Parse(this.textBoxLeft.Text);
-					if(m_measurementUnit == 0)
+					if(m_measurementUnit == IacUnitOfMeasure.Millimeters)
 						margin = IacObject.Mm102Twip(margin);
-					else if(m_measurementUnit == 1)
+					else if(m_measurementUnit == IacUnitOfMeasure.Inches)
 						margin = IacObject.Inch2Twip(margin);
 
 					SetAttribute(m_applyTo, "LeftMargin", margin);
 
 					margin = Int32.Parse(this.textBoxRight.Text);
-					if(m_measurementUnit == 0)
+					if(m_measurementUnit == IacUnitOfMeasure.Millimeters)
 						margin = IacObject.Mm102Twip(margin);
-					else if(m_measurementUnit == 1)
+					else if(m_measurementUnit == IacUnitOfMeasure.Inches)
 						margin = IacObject.Inch2Twip(margin);
 					
 					SetAttribute(m_applyTo, "RightMargin", margin);
@@ -754,44 +753,44 @@ namespace Cyritra.PDFCreator
 				}
 				// Margins are stored in twips and shown in the document's measurement unit. These
 				// are the inverse conversions of the ones used when writing.
-				index = Convert.ToInt32(attrib.Value);
+				int margin = Convert.ToInt32(attrib.Value);
 				this.textBoxTop.Text = 
-					m_measurementUnit == 0 ? IacObject.Twip2Mm10(index).ToString():
-					m_measurementUnit == 1 ? IacObject.Twip2Inch(index).ToString():
-					index.ToString();
+					m_measurementUnit == IacUnitOfMeasure.Millimeters ? IacObject.Twip2Mm10(margin).ToString():
+					m_measurementUnit == IacUnitOfMeasure.Inches ? IacObject.Twip2Inch(margin).ToString():
+					margin.ToString();
 
 				attrib = m_pCurrentPage.Attribute("BottomMargin");
 				if(attrib == null)
 				{
 					throw new IacException("Attribute 'BottomMargin' not found");
 				}
-				index = Convert.ToInt32(attrib.Value);
+				margin = Convert.ToInt32(attrib.Value);
 				this.textBoxBottom.Text = 
-					m_measurementUnit == 0 ? IacObject.Twip2Mm10(index).ToString():
-					m_measurementUnit == 1 ? IacObject.Twip2Inch(index).ToString():
-					index.ToString();
+					m_measurementUnit == IacUnitOfMeasure.Millimeters ? IacObject.Twip2Mm10(margin).ToString():
+					m_measurementUnit == IacUnitOfMeasure.Inches ? IacObject.Twip2Inch(margin).ToString():
+					margin.ToString();
 
 				attrib = m_pCurrentPage.Attribute("LeftMargin");
 				if(attrib == null)
 				{
 					throw new IacException("Attribute 'LeftMargin' not found");
 				}
-				index = Convert.ToInt32(attrib.Value);
+				margin = Convert.ToInt32(attrib.Value);
 				this.textBoxLeft.Text = 
-					m_measurementUnit == 0 ? IacObject.Twip2Mm10(index).ToString():
-					m_measurementUnit == 1 ? IacObject.Twip2Inch(index).ToString():
-					index.ToString();
+					m_measurementUnit == IacUnitOfMeasure.Millimeters ? IacObject.Twip2Mm10(margin).ToString():
+					m_measurementUnit == IacUnitOfMeasure.Inches ? IacObject.Twip2Inch(margin).ToString():
+					margin.ToString();
 
 				attrib = m_pCurrentPage.Attribute("RightMargin");
 				if(attrib == null)
 				{
 					throw new IacException("Attribute 'RightMargin' not found");
 				}
-				index = Convert.ToInt32(attrib.Value);
+				margin = Convert.ToInt32(attrib.Value);
 				this.textBoxRight.Text = 
-					m_measurementUnit == 0 ? IacObject.Twip2Mm10(index).ToString():
-					m_measurementUnit == 1 ? IacObject.Twip2Inch(index).ToString():
-					index.ToString();
+					m_measurementUnit == IacUnitOfMeasure.Millimeters ? IacObject.Twip2Mm10(margin).ToString():
+					m_measurementUnit == IacUnitOfMeasure.Inches ? IacObject.Twip2Inch(margin).ToString():
+					margin.ToString();
 
 				// m_applyTo is static, so the last choice is shared by every instance of this tab
 				// and is shown again the next time the tab opens.
