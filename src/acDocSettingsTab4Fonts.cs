@@ -140,18 +140,18 @@ namespace Cyritra.PDFCreator
         {
             ListViewItem item = null;
             // See if the font is already in the ListView
-            foreach (ListViewItem item2 in this.listViewFonts.Items)
+            foreach (ListViewItem existingItem in this.listViewFonts.Items)
             {
                 // The Tag is compared by reference, so the same font object updates its existing
                 // row instead of adding a second one.
-                if (item2.Tag == font)
+                if (existingItem.Tag == font)
                 {
-                    item = item2;
+                    item = existingItem;
                     break;
                 }
             }
 
-            bool bTTCFont = false;
+            bool bSubsetFont = false;
             if (item == null)
             {
                 // If not, add it
@@ -175,7 +175,7 @@ namespace Cyritra.PDFCreator
                         fontName = shortName.Substring(1);
                         // This flag is set only when a row is first created. When an existing row
                         // is refreshed, the stored embedding value is shown as it is.
-                        bTTCFont = true;
+                        bSubsetFont = true;
                     }
                 }
                 // The font name cannot be empty
@@ -195,7 +195,7 @@ namespace Cyritra.PDFCreator
                 string fontType = Convert.ToString(font.Attribute("FontType").Value);
                 int eEmbedding = Convert.ToInt32(font.Attribute("Embedding").Value);
                 // A font whose name has a subset part is shown as partially embedded
-                if (bTTCFont && eEmbedding != 1)
+                if (bSubsetFont && eEmbedding != 1)
                     eEmbedding = 1;
                 // Update the font's embedding type
                 string fontEmbedding;
