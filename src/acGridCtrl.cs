@@ -21,7 +21,7 @@ namespace Cyritra.PDFCreator
         private NumericUpDown numericUpDownIncrement;
         private ComboBox comboBoxUnit;
 		#region Member variables
-		uint m_gridSteps; // Last increment value entered in the control
+		uint m_increment; // Last increment value entered in the control
         bool m_alreadyInitialized = false;
 		#endregion
 
@@ -102,14 +102,14 @@ namespace Cyritra.PDFCreator
 		/// </summary>
 		public override uint GridSteps
 		{
-			// The getter also stores the raw increment in m_gridSteps, so the next Load puts the
+			// The getter also stores the raw increment in m_increment, so the next Load puts the
 			// same number back in the box.
 			get
 			{
 				// Convert the increment/unit values to twips
 				uint nGridSteps = 0;
 				// Gets the value of the increment
-				m_gridSteps = Convert.ToUInt32(this.numericUpDownIncrement.Value);
+				m_increment = Convert.ToUInt32(this.numericUpDownIncrement.Value);
 
 				// Find which unit was selected
 				int nType = this.comboBoxUnit.SelectedIndex;
@@ -121,14 +121,14 @@ namespace Cyritra.PDFCreator
 					case 0:
 						// There are 1440 twips per inch and 25.4 mm per inch. Multiplying first
 						// keeps integer precision. For example, 10 mm gives 144000 / 254 = 566.
-						nGridSteps = (m_gridSteps * 14400 / 254);
+						nGridSteps = (m_increment * 14400 / 254);
 						break;
 					case 1:
 						// For example, 2 inches gives 2880 twips.
-						nGridSteps = m_gridSteps * 1440;
+						nGridSteps = m_increment * 1440;
 						break;
 					case 2:
-						nGridSteps = m_gridSteps;
+						nGridSteps = m_increment;
 						break;
 				}
 				return nGridSteps;
@@ -160,14 +160,14 @@ namespace Cyritra.PDFCreator
 
 		/// <summary>
 		/// This method is called when this control is loaded in a dialog box.
-		/// It is used to initialize several fields based on the values of 'm_gridSteps'.
+		/// It is used to initialize several fields based on the values of 'm_increment'.
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void acGridCtrl_Load(object sender, EventArgs e)
         {
 			// Update the unit and increment boxes
-			this.numericUpDownIncrement.Value = (decimal)this.m_gridSteps;
+			this.numericUpDownIncrement.Value = this.m_increment;
 
 			// Run this only once
 			if (!m_alreadyInitialized)
